@@ -412,7 +412,7 @@ public class PlayerDb : IPlayerAdmin, IPlayer
   }
 
   public static string connStr = "Provider=Microsoft.Jet.OLEDB.4.0;" +
-      "Data Source=C:\\OI\\CSharpEx\\Databases\\Game.mdb";
+      "Data Source=Game.mdb";
   private IVendorAdmin m_vendorAdmin;
   public PlayerDb()
   {
@@ -880,7 +880,7 @@ public class Product : Item
 public class ProductDb : IProductList, IProducts, IVendorName
 {
   public static string connStr = "Provider=Microsoft.Jet.OLEDB.4.0;" +
-         "Data Source=C:\\OI\\CSharpEx\\Databases\\Game.mdb";
+         "Data Source=Game.mdb";
 
   /// <summary>
   /// This private member is created when an instance of ProductDb is

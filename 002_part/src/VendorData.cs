@@ -8,7 +8,7 @@ using System.Data.OleDb;
 /// </summary>
 public class VendorData : IVendorAdmin, IVendorInfo {
     public static string connStr = "Provider=Microsoft.Jet.OLEDB.4.0;" + 
-                            @"Data Source=C:\Samples\CSharpEx\Databases\Game.mdb"; 
+                            @"Data Source=Game.mdb"; 
     /// <summary>
     /// Shared by all instances and only used for state reporting; every constructor call replaces
     /// it.
