@@ -29,7 +29,8 @@ namespace System.Data.OleDb
       get { return Sqlite == null ? ConnectionState.Closed : Sqlite.State; }
     }
 
-    // As with Jet, a missing file is an error here, not a new empty database.
+    // As with Jet, a missing file is an error here, not a new empty database; a relative name is
+    // found from the working directory.
     public void Open()
     {
       DbConnectionStringBuilder jet = new DbConnectionStringBuilder();
@@ -37,6 +38,8 @@ namespace System.Data.OleDb
       SqliteConnectionStringBuilder file = new SqliteConnectionStringBuilder();
       file.DataSource = (string)jet["Data Source"];
       file.Mode = SqliteOpenMode.ReadWrite;
+      // Each Open opens the file named now, not a pooled one opened before.
+      file.Pooling = false;
       Sqlite = new SqliteConnection(file.ToString());
       Sqlite.Open();
     }

@@ -494,7 +494,7 @@ public class PlayerDb : IPlayerAdmin, IPlayer
         play = new Shopper(name, pwd, bal, isActive);
       else
       if (role == PlayerRole.Vendor)
-        play = new Vendor(name, pwd, bal, isActive, "someurl.com");
+        play = new Vendor(name, pwd, bal, isActive, m_vendorAdmin.FindUrl(name));
       else
         play = null;
     }
