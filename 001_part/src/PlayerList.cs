@@ -18,8 +18,7 @@ public class PlayerList : IPlayerAdmin, IPlayer, IVendorAdmin, IPlayerEvents {
   }
   
   /// <summary>
-  /// Only roles 1 and 2 are accepted; a duplicate name still returns "OK" because the inner result
-  /// is dropped.
+  /// Only roles 1 and 2 are accepted; a duplicate name is refused with "Already on list".
   /// </summary>
   public string AddPlayer (string name, string pwd, decimal bal, int roleId) {
 	Player play = null;
@@ -31,8 +30,7 @@ public class PlayerList : IPlayerAdmin, IPlayer, IVendorAdmin, IPlayerEvents {
 	if (play == null)
 		return "Illegal role id";
 	else {
-	  AddPlayer(play);
-	  return "OK";
+	  return AddPlayer(play);
 	}
   }
   
@@ -169,7 +167,13 @@ public class PlayerList : IPlayerAdmin, IPlayer, IVendorAdmin, IPlayerEvents {
   }
   
   public string DeleteUrl(string name) {
-	return "OK";
+	Vendor vendor = FindPlayer(name) as Vendor;
+	if (vendor != null) {
+		vendor.Url = null;
+		return "OK";
+	}
+	else
+		return "Player is not a vendor";
   }
 
 }
