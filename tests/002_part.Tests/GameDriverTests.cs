@@ -7,11 +7,13 @@ using Xunit;
 // time, each on a fresh database made from Game.sql in a folder of its own.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class GameDriverTests
+public class GameDriverTests : IDisposable
 {
+  private readonly string dir;
+
   public GameDriverTests()
   {
-    string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+    dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
     Directory.CreateDirectory(dir);
     Directory.SetCurrentDirectory(dir);
     using (SqliteConnection conn = new SqliteConnection("Data Source=Game.mdb;Pooling=False"))
@@ -23,6 +25,12 @@ public class GameDriverTests
     }
     Game.CurrentVendor = null;
     Game.CurrentShopper = null;
+  }
+
+  public void Dispose()
+  {
+    Directory.SetCurrentDirectory(Path.GetTempPath());
+    Directory.Delete(dir, true);
   }
 
   // Types the lines at the game's prompts and returns what it printed.
