@@ -102,6 +102,9 @@ public class Game {
   /// </summary>
   public static string VendorBuy(string prodName, int qty) {
     decimal price;
+    // The stock bought is added to the vendor's own entry, so the vendor must list the product.
+    if (CurrentVendor.Products.FindProduct(prodName) == null)
+      return "Item not found";
     // Example: 10 beanie babies at 15.00 return price 15.00, and the vendor pays 150.00.
     string result = whole.Sell(prodName, qty, out price);
     if (result != "OK")
@@ -111,8 +114,7 @@ public class Game {
       CurrentVendor.Name, -qty*price);
     if (result == "OK") {
       IProductList pl = CurrentVendor.Products;
-      // A positive delta adds stock, but only for a product the vendor already lists; otherwise
-      // "Item not found" is returned after payment.
+      // A positive delta adds stock to the product the vendor lists, as checked above.
       result = pl.ChangeQuantity(prodName, qty);
     }
     return result;

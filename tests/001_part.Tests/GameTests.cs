@@ -188,6 +188,9 @@ public class GameTests
     Assert.Equal(9900, Game.iprods.FindProduct("beanie baby").Quantity);
     Assert.Equal(600, Game.CurrentVendor.Products.FindProduct("beanie baby").Quantity);
     Assert.Equal(13500m, Game.CurrentVendor.Balance);
+    Assert.Equal("Item not found", Game.VendorBuy("dog bone", 100));
+    Assert.Equal(10000, Game.iprods.FindProduct("dog bone").Quantity);
+    Assert.Equal(13500m, Game.CurrentVendor.Balance);
 
     Game.iplay.Login("Ann", "aaa", out play);
     Game.CurrentShopper = (Shopper)play;
