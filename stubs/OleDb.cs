@@ -30,9 +30,12 @@ namespace System.Data.OleDb
     }
 
     // As with Jet, a missing file is an error here, not a new empty database; a relative name is
-    // found from the working directory.
+    // found from the working directory. As with OleDb, a connection that is still open can't be
+    // opened again.
     public void Open()
     {
+      if (State == ConnectionState.Open)
+        throw new InvalidOperationException("The connection is already open.");
       DbConnectionStringBuilder jet = new DbConnectionStringBuilder();
       jet.ConnectionString = ConnectionString;
       SqliteConnectionStringBuilder file = new SqliteConnectionStringBuilder();

@@ -25,8 +25,12 @@ public class Game
     if (qty <= 0)
       return "Quantity must be positive";
 
+    string ans = CheckFunds(CurrentShopper.Name, CurrentVendor.Products, prodName, qty);
+    if (ans != "OK")
+      return ans;
+
     // First, Game talks to CurrentVendor.
-    string ans = CurrentVendor.Sell(prodName, qty, out price);
+    ans = CurrentVendor.Sell(prodName, qty, out price);
     if (ans != "OK")
       return ans;
 
@@ -40,8 +44,10 @@ public class Game
     // Third, Game talks to CurrentShopper
     IItemList shopperItems = CurrentShopper.Items;
     // The shopping list holds quantities still wanted, so a purchase counts it down. A product not
-    // on the list returns "Not found" after the money has already moved.
+    // on the list is still bought, and the shopper is told so.
     ans = shopperItems.ChangeQuantity(prodName, -qty);
+    if (ans == "Not found")
+      return "You bought an item not on your shopping list!";
     if (ans != "OK")
       return ans;
 
@@ -61,8 +67,15 @@ public class Game
     if (qty <= 0)
       return "Quantity must be positive";
 
+    // The stock bought goes to the vendor's own product row, so the vendor must list the product.
+    if (CurrentVendor.Products.FindProduct(prodName) == null)
+      return "Product not found";
+    string ans = CheckFunds(CurrentVendor.Name, Supplier.Products, prodName, qty);
+    if (ans != "OK")
+      return ans;
+
     // First, Game talks to Supplier
-    string ans = Supplier.Sell(prodName, qty, out price);
+    ans = Supplier.Sell(prodName, qty, out price);
     if (ans != "OK")
       return ans;
 
@@ -73,13 +86,26 @@ public class Game
 
     // Third, Game talks to CurrentVendors
     IProductList vendorProducts = CurrentVendor.Products;
-    // This only updates an existing product row for the current vendor. A product the vendor does
-    // not list yet gives "0 rows updated".
+    // This only updates an existing product row for the current vendor, checked above.
     ans = vendorProducts.ChangeQuantity(prodName, qty);
     if (ans != "OK")
       return ans;
     else
       return "OK";
+  }
+
+  /// <summary>
+  /// Refuses a purchase that costs more than the buyer's balance, before any stock or money moves.
+  /// A product the seller lacks, or has too few of, is left for its Sell to refuse.
+  /// </summary>
+  private static string CheckFunds(string buyer, ProductDb seller, string prodName, int qty)
+  {
+    Product prod = seller.FindProduct(prodName);
+    decimal bal;
+    players.GetBalance(buyer, out bal);
+    if (prod != null && prod.Quantity >= qty && qty * prod.Price > bal)
+      return "Insufficient funds";
+    return "OK";
   }
 }
 
@@ -92,9 +118,8 @@ public class GameDriver
     Console.WriteLine("Enter command, quit to exit");
     string cmd = iw.getString(": "); //  Prompts for and receives user input, assigned to string, cmd.
 
-    // A null from getString at end of input would throw here. The main loop has no try block, so
-    // that ends the program.
-    while (!cmd.Equals("quit"))
+    // A null from getString at end of input ends the loop, and so the program.
+    while (cmd != null && !cmd.Equals("quit"))
     {
       if (cmd.Equals("shopper"))
       {
@@ -229,7 +254,7 @@ class InputWrapper
   {
     Console.Write(prompt);
     string input = Console.ReadLine();
-    // Returns null at end of input. Callers that call Equals on the result will then throw.
+    // Returns null at end of input, which ends each command loop.
     return input;
   }
 } // end of InputWrapper
@@ -457,8 +482,16 @@ public class PlayerDb : IPlayerAdmin, IPlayer
     cmd.Parameters.Add("@Balance", bal);
     cmd.Parameters.Add("@RoleId", roleId);
     conn.Open();
-    int rows = cmd.ExecuteNonQuery();  // no rows are produced
-    conn.Close();
+    int rows;
+    // A name already on file makes the insert throw; the shared connection is closed all the same.
+    try
+    {
+      rows = cmd.ExecuteNonQuery();  // no rows are produced
+    }
+    finally
+    {
+      conn.Close();
+    }
     // For example, when the insert affects no row this returns "0 rows updated".
     if (rows == 1)
       return "OK";
@@ -718,7 +751,7 @@ public class PlayerAdmin
     Console.WriteLine("Enter command, quit to exit");
     string cmd = iw.getString("player> ");
 
-    while (!cmd.Equals("quit"))
+    while (cmd != null && !cmd.Equals("quit"))
     {
       try
       {
@@ -936,8 +969,17 @@ public class ProductDb : IProductList, IProducts, IVendorName
     cmd.Parameters.Add("@Quantity", qty);
     cmd.Parameters.Add("@Price", price);
     conn.Open();
-    int rows = cmd.ExecuteNonQuery();  // no rows are produced
-    conn.Close();
+    int rows;
+    // A product the vendor already lists makes the insert throw; the shared connection is closed
+    // all the same.
+    try
+    {
+      rows = cmd.ExecuteNonQuery();  // no rows are produced
+    }
+    finally
+    {
+      conn.Close();
+    }
     if (rows == 1)
       return "OK";
     else
@@ -1065,7 +1107,7 @@ public class ProductAdmin
     Console.WriteLine("Enter command, quit to exit");
     string cmd = iw.getString("prod> ");
 
-    while (!cmd.Equals("quit"))
+    while (cmd != null && !cmd.Equals("quit"))
     {
       try
       {
@@ -1254,8 +1296,8 @@ public class ShopperDriver
     Console.WriteLine("Enter command, logout when done");
     string cmd = iw.getString(Game.CurrentShopper.Prompt());
 
-    // The loop only ends with a successful logout.
-    for (; ; )
+    // The loop ends with a successful logout, or at the end of input.
+    while (cmd != null)
     {
       try
       {

@@ -59,8 +59,12 @@ public class VendorData : IVendorAdmin, IVendorInfo {
 
         cmd.Parameters.Add("@Name", name);
         cmd.Parameters.Add("@Url", url);
-        int numRows = cmd.ExecuteNonQuery();
-        con.Close();
+        int numRows;
+        try {
+            numRows = cmd.ExecuteNonQuery();
+        } finally {
+            con.Close();
+        }
         // Any count other than one, including zero, is reported as text rather than an exception.
         if (numRows == 1) 
             return "OK";

@@ -4,7 +4,8 @@ using System.Collections;
 public class VendorDriver {
     private static InputWrapper iw = new InputWrapper();
     /// <summary>
-    /// Runs until a successful logout; the current vendor is set here and cleared only on logout.
+    /// Runs until a successful logout or the end of input; the current vendor is set here and
+    /// cleared only on logout.
     /// </summary>
     public static void Loop(Vendor vend) {
         Console.WriteLine("Your inventory:"); 
@@ -14,7 +15,7 @@ public class VendorDriver {
         // The first command is read before the loop; each later one is read at the end of an
         // iteration.
         string cmd = iw.getString(Game.CurrentVendor.Prompt());
-        while (true) {
+        while (cmd != null) {
             // Any exception from one command is printed and the loop goes on to the next prompt.
             try {
             if (cmd.Equals("logout")) {
@@ -53,11 +54,12 @@ public class VendorDriver {
                 string name = Game.CurrentVendor.Name;
                 decimal bal;
                 string res = Game.players.GetBalance(name, out bal);
-                // When the balance lookup fails nothing is printed, not even the inventory.
+                // When the balance lookup fails the reason is printed instead of the inventory.
                 if (res == "OK") {
                     Console.WriteLine("Balance = {0:C}", bal);
                     ShowList(Game.CurrentVendor.GetList());
-                }
+                } else
+                    Console.WriteLine(res);
             } else if (cmd.Equals("wlist")) {
                 ShowList(Game.Supplier.GetList());
             } else 

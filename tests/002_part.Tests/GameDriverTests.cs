@@ -96,37 +96,47 @@ public class GameDriverTests : IDisposable
   public void ShopperVisitsListsAndBuys()
   {
     string output = Play("shopper", "Bob", "bbb", "visit", "toyland.com", "list",
-      "buy", "airplane toy", "10", "mylist", "logout", "quit");
+      "buy", "airplane toy", "10", "mylist", "buy", "elephant gun", "2", "logout", "quit");
     Assert.Contains("Welcome to Toyland", output);
     Assert.Contains("elephant gun", output);
     Assert.Contains(new Item("airplane toy", 90).Show(), output);
+    Assert.Contains("You bought an item not on your shopping list!", output);
     Assert.Equal(490, FindProduct("Toyland", "airplane toy").Quantity);
-    Assert.Equal(15150m, Balance("Toyland"));
-    Assert.Equal(4850m, Balance("Bob"));
+    Assert.Equal(498, FindProduct("Toyland", "elephant gun").Quantity);
+    Assert.Equal(15260m, Balance("Toyland"));
+    Assert.Equal(4740m, Balance("Bob"));
   }
 
   [Fact]
   public void ShopperBuyRefusesNoVendorUnknownUrlZeroAndTooMany()
   {
     string output = Play("shopper", "Carl", "ccc", "buy", "visit", "nowhere.com", "list",
-      "visit", "petworld.com", "buy", "dog bone", "0", "buy", "dog bone", "501", "logout", "quit");
+      "visit", "petworld.com", "buy", "dog bone", "0", "buy", "dog bone", "501",
+      "buy", "dog bone", "334", "logout", "quit");
     Assert.Contains("Please visit a vendor", output);
     Assert.Contains("Vendor not found", output);
     Assert.Contains("Quantity must be positive", output);
     Assert.Contains("Insufficient quantity", output);
+    Assert.Contains("Insufficient funds", output);
     Assert.Equal(500, FindProduct("Petworld", "dog bone").Quantity);
     Assert.Equal(Game.StartBalance, Balance("Carl"));
+    Assert.Equal(15000m, Balance("Petworld"));
   }
 
   [Fact]
   public void VendorBuysFromWholesaler()
   {
-    string output = Play("vendor", "Toyland", "ttt", "buy", "airplane toy", "5", "logout", "quit");
+    string output = Play("vendor", "Toyland", "ttt", "buy", "airplane toy", "5", "buy", "dog bone", "5",
+      "buy", "elephant gun", "300", "logout", "quit");
     Assert.Contains("Your inventory:", output);
     Assert.Contains("Toyland has logged out", output);
     Assert.Equal(9995, FindProduct("Wholesaler", "airplane toy").Quantity);
     Assert.Equal(505, FindProduct("Toyland", "airplane toy").Quantity);
     Assert.Equal(14950m, Balance("Toyland"));
+    Assert.Contains("Product not found", output);
+    Assert.Contains("Insufficient funds", output);
+    Assert.Equal(10000, FindProduct("Wholesaler", "dog bone").Quantity);
+    Assert.Equal(10000, FindProduct("Wholesaler", "elephant gun").Quantity);
   }
 
   [Fact]
@@ -160,8 +170,9 @@ public class GameDriverTests : IDisposable
   public void PlayerAdminAddsShopperAndVendorWithUrl()
   {
     string output = Play("player", "add", "Dan", "ddd", "100", "1",
-      "add", "Zoo", "zzz", "900", "2", "zoo.com", "quit", "quit");
+      "add", "Zoo", "zzz", "900", "2", "zoo.com", "add", "Ann", "x", "1", "1", "find", "Ann", "quit", "quit");
     Assert.Contains("Url has been added", output);
+    Assert.Contains("Ann\t5000\tNot Active", output);
     Assert.IsType<Shopper>(FindPlayer("Dan"));
     Assert.Equal(900m, Balance("Zoo"));
     Assert.Equal("Zoo", new VendorData().FindVendor("zoo.com").Name);
@@ -214,8 +225,8 @@ public class GameDriverTests : IDisposable
   [Fact]
   public void ProductAdminRefusesUnknownVendorProductAndPrice()
   {
-    string output = Play("product", "vendor", "Nobody", "vendor", "Toyland", "find", "zebra",
-      "changeq", "zebra", "1", "add", "zebra", "1", "0", "what", "quit", "quit");
+    string output = Play("product", "vendor", "Nobody", "vendor", "Toyland", "add", "airplane toy", "1", "1",
+      "find", "zebra", "changeq", "zebra", "1", "add", "zebra", "1", "0", "what", "quit", "quit");
     Assert.Contains("Vendor not found", output);
     Assert.Contains("Product not found", output);
     Assert.Contains("0 rows updated", output);
