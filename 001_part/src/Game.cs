@@ -55,9 +55,9 @@ public class Game {
 	iprods.AddProduct("fruit basket", 10000, 10.00m);
 	
 	//shoppers
-	iplayadm.AddPlayer("Ann", "aaa", 5000.00m, 1);
-	iplayadm.AddPlayer("Bob", "bbb", 5000.00m, 1);
-	iplayadm.AddPlayer("Carl", "ccc", 5000.00m, 1);
+	iplayadm.AddPlayer("Ann", "aaa", 5000.00m, (int) PlayerRole.Shopper);
+	iplayadm.AddPlayer("Bob", "bbb", 5000.00m, (int) PlayerRole.Shopper);
+	iplayadm.AddPlayer("Carl", "ccc", 5000.00m, (int) PlayerRole.Shopper);
 
 	//1st vendor - toyland
 	iplayadm.AddPlayer("Toyland", "ttt", 15000.00m, (int) PlayerRole.Vendor); 
