@@ -113,9 +113,8 @@ public class Game {
     result = players.ChangeBalance(
       CurrentVendor.Name, -qty*price);
     if (result == "OK") {
-      IProductList pl = CurrentVendor.Products;
       // A positive delta adds stock to the product the vendor lists, as checked above.
-      result = pl.ChangeQuantity(prodName, qty);
+      result = CurrentVendor.Products.ChangeQuantity(prodName, qty);
     }
     return result;
   }
@@ -131,10 +130,9 @@ public class Game {
     // Shopper pays vendor: balance decreaes by qty*price
     result = players.ChangeBalance(CurrentShopper.Name, -qty*price);
     if (result == "OK") {
-      IItemList itl = CurrentShopper.Items;
       // A negative delta counts the purchase against the shopping list, so a remaining need can go
       // below zero when the shopper overbuys.
-      result = itl.ChangeQuantity(prodName, -qty);
+      result = CurrentShopper.Items.ChangeQuantity(prodName, -qty);
       if (result == "Item not found")
         result = "You bought an item not on your shopping list!";
     }

@@ -51,8 +51,7 @@ public abstract class Player {
 
 	// Pads the name to 10 characters and right-aligns the currency in 10 characters, for tabular
 	// output.
-	string x = String.Format("{0, -10}  {1, 10:C}", Name, Balance);
-	return Prompt() + "   " + x + "   " + s;
+	return Prompt() + "   " + String.Format("{0, -10}  {1, 10:C}", Name, Balance) + "   " + s;
   }
 
   public virtual string Prompt() {

@@ -42,10 +42,9 @@ public class Game
       return ans;
 
     // Third, Game talks to CurrentShopper
-    IItemList shopperItems = CurrentShopper.Items;
     // The shopping list holds quantities still wanted, so a purchase counts it down. A product not
     // on the list is still bought, and the shopper is told so.
-    ans = shopperItems.ChangeQuantity(prodName, -qty);
+    ans = CurrentShopper.Items.ChangeQuantity(prodName, -qty);
     if (ans == "Not found")
       return "You bought an item not on your shopping list!";
     if (ans != "OK")
@@ -85,9 +84,8 @@ public class Game
       return ans;
 
     // Third, Game talks to CurrentVendors
-    IProductList vendorProducts = CurrentVendor.Products;
     // This only updates an existing product row for the current vendor, checked above.
-    ans = vendorProducts.ChangeQuantity(prodName, qty);
+    ans = CurrentVendor.Products.ChangeQuantity(prodName, qty);
     if (ans != "OK")
       return ans;
     else
