@@ -43,15 +43,15 @@ public abstract class Player {
    }
 
   public override string ToString() {
-	string s;
+	string state;
 	if (Active) 
-		s = "Active    ";
+		state = "Active    ";
 	else
-		s = "Not Active"; 
+		state = "Not Active"; 
 
 	// Pads the name to 10 characters and right-aligns the currency in 10 characters, for tabular
 	// output.
-	return Prompt() + "   " + String.Format("{0, -10}  {1, 10:C}", Name, Balance) + "   " + s;
+	return Prompt() + "   " + String.Format("{0, -10}  {1, 10:C}", Name, Balance) + "   " + state;
   }
 
   public virtual string Prompt() {

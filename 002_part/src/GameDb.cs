@@ -400,13 +400,13 @@ public class Player
 
   public virtual string Show()  //virtual methods can be redefined in a derived class
   {
-    string a;
+    string state;
     if (Active)
-      a = "Active";
+      state = "Active";
     else
-      a = "Not Active";
+      state = "Not Active";
     // Balance is printed unformatted here, unlike the currency format used in ShopperDriver.
-    return Name + "\t" + Balance + "\t" + a;
+    return Name + "\t" + Balance + "\t" + state;
   }
 
   public virtual string Prompt()
@@ -963,7 +963,7 @@ public class ProductDb : IProductList, IProducts, IVendorName
     string sql = "insert into Products values (?, ?, ?, ?)";
     OleDbCommand cmd = new OleDbCommand(sql, conn);
     cmd.Parameters.Add("@VendorName", VendorName);
-    cmd.Parameters.Add("@ProductrName", name);
+    cmd.Parameters.Add("@ProductName", name);
     cmd.Parameters.Add("@Quantity", qty);
     cmd.Parameters.Add("@Price", price);
     conn.Open();
