@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
-using System.Collections;   // // Required for use of IList class//
+using System.Collections;   // Required for use of IList
 public class Game
 {
   public const decimal StartBalance = 5000;
@@ -896,7 +896,7 @@ public class Product : Item
     Price = p;
   }
 
-  public string Show()
+  public new string Show()
   {
     // This hides Item.Show instead of overriding it. Through an Item reference, the price column
     // is not shown.
