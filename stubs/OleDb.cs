@@ -1,5 +1,5 @@
 // Stand-in for System.Data.OleDb with the Microsoft Jet engine, which run only on Windows.
-// It covers what 002_part calls and no more, and hands the SQL as written to SQLite through
+// It covers what DatabaseGame calls and no more, and hands the SQL as written to SQLite through
 // Microsoft.Data.Sqlite: the "Data Source" of the connection string names the database file,
 // the "?" placeholders are bound in the order the parameters are added, and values come back
 // with the types Jet gives (TEXT as string, INTEGER and count(*) as int, CURRENCY as decimal,

@@ -1,5 +1,6 @@
--- The game's database: make it with  sqlite3 Game.mdb < 002_part/Game.sql
--- The starting world is the one Game.InitGame in 001_part/src/Game.cs lists; every player inactive.
+-- The game's database: make it with  sqlite3 Game.mdb < DatabaseGame/Game.sql
+-- The starting world is the one Game.InitGame in MemoryGame/src/Game.cs lists; every player
+-- inactive.
 create table Players (Name TEXT primary key, Password TEXT, Balance CURRENCY, Active BIT, RoleId INTEGER);
 create table Products (VendorName TEXT, ProductName TEXT, Quantity INTEGER, Price CURRENCY,
   primary key (VendorName, ProductName));
