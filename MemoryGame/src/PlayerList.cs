@@ -167,13 +167,7 @@ public class PlayerList : IPlayerAdmin, IPlayer, IVendorAdmin, IPlayerEvents {
   }
   
   public string DeleteUrl(string name) {
-	Vendor vendor = FindPlayer(name) as Vendor;
-	if (vendor != null) {
-		vendor.Url = null;
-		return "OK";
-	}
-	else
-		return "Player is not a vendor";
+	return AddUrl(name, null);
   }
 
 }
